@@ -60,7 +60,7 @@ public class AutoMove : MonoBehaviour {
 	
 	public void AutoMoveN(float distance){
 		if(distance < maxDistance && distance > -1 * maxDistance){
-			this.transform.localPosition = Vector3.Lerp (this.transform.localPosition, new Vector3(this.transform.localPosition.z,distance,this.transform.localPosition.z),Time.deltaTime * 2);
+			this.transform.localPosition = Vector3.Lerp (this.transform.localPosition, new Vector3(this.transform.localPosition.x,distance,this.transform.localPosition.z),Time.deltaTime * 2);
 		}	
 	}
 }

@@ -67,13 +67,11 @@ public class MenulevelControl : MonoBehaviour {
 	
 	private void previous_event(GameObject go)
 	{
-		// MoveTowards caps one click's movement at speedMove * deltaTime, not the 2225 page width;
-		// at 100 and 0.016 s that is 1.6 units.
-		Panel_transform.gameObject.transform.localPosition = Vector3.MoveTowards(Panel_transform.gameObject.transform.localPosition,new Vector3(Panel_transform.gameObject.transform.localPosition.x + 2225.0f,Panel_transform.gameObject.transform.localPosition.y,Panel_transform.gameObject.transform.localPosition.z), speedMove * Time.deltaTime);
+		Panel_transform.gameObject.transform.localPosition = new Vector3(Panel_transform.gameObject.transform.localPosition.x + 2225.0f,Panel_transform.gameObject.transform.localPosition.y,Panel_transform.gameObject.transform.localPosition.z);
 	}
 	
 	private void Next_event(GameObject go)
 	{
-		Panel_transform.gameObject.transform.localPosition = Vector3.MoveTowards(Panel_transform.gameObject.transform.localPosition,new Vector3(Panel_transform.gameObject.transform.localPosition.x - 2225.0f,Panel_transform.gameObject.transform.localPosition.y,Panel_transform.gameObject.transform.localPosition.z), speedMove * Time.deltaTime);
+		Panel_transform.gameObject.transform.localPosition = new Vector3(Panel_transform.gameObject.transform.localPosition.x - 2225.0f,Panel_transform.gameObject.transform.localPosition.y,Panel_transform.gameObject.transform.localPosition.z);
 	}
 }

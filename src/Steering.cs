@@ -35,7 +35,6 @@ public class Steering : MonoBehaviour {
 		
 		
 		
-		Touch to = Input.GetTouch(0);
 		Touch[] touch = Input.touches;
 		
 		for(int i = 0 ; i < Input.touchCount; i++)
@@ -139,8 +138,8 @@ public class Steering : MonoBehaviour {
 					reStartTouch = true;
 				}
 			}
-			// Any finger ending, not only the holding one, frees the wheel.
-			if(touch[i].phase == TouchPhase.Ended || touch[i].phase == TouchPhase.Canceled) {
+			// Only the holding finger ending frees the wheel.
+			if(t.fingerId == idTouch && (touch[i].phase == TouchPhase.Ended || touch[i].phase == TouchPhase.Canceled)) {
 				reStartTouch = true;
 				bTouch = false;
 				idTouch = 100;
