@@ -223,9 +223,9 @@ namespace UnityEngine {
 			get {
 				if (prefs == null) {
 					prefs = new SortedDictionary<string, string>(StringComparer.Ordinal);
-					foreach (string line in File.Exists(path) ? File.ReadAllLines(path) : new string[0])
-						if (line.IndexOf('=') > 0)
-							prefs[line.Substring(0, line.IndexOf('='))] = line.Substring(line.IndexOf('=') + 1);
+					foreach (string[] pair in (File.Exists(path) ? File.ReadAllLines(path) : new string[0]).Select(line => line.Split('=', 2)))
+						if (pair.Length == 2 && pair[0] != "")
+							prefs[pair[0]] = pair[1];
 				}
 				return prefs;
 			}
