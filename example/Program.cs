@@ -95,12 +95,15 @@ public static class Program {
 			string s = go.name + " " + N(go.transform.localPosition.x) + " " + N(go.transform.localPosition.y);
 			if (N(go.transform.localEulerAngles.z) != "0")
 				s += " rot " + N(go.transform.localEulerAngles.z);
-			if (go.GetComponent<UILabel>() != null)
-				s += " text \"" + go.GetComponent<UILabel>().text + "\"";
-			if (go.GetComponent<UISprite>() != null)
-				s += " sprite " + go.GetComponent<UISprite>().spriteName;
-			if (go.GetComponent<Renderer>() != null)
-				foreach (var p in go.GetComponent<Renderer>().material.textures)
+			UILabel label = go.GetComponent<UILabel>();
+			UISprite sprite = go.GetComponent<UISprite>();
+			Renderer renderer = go.GetComponent<Renderer>();
+			if (label != null)
+				s += " text \"" + label.text + "\"";
+			if (sprite != null)
+				s += " sprite " + sprite.spriteName;
+			if (renderer != null)
+				foreach (var p in renderer.material.textures)
 					s += " " + p.Key + " " + p.Value.name;
 			output.WriteLine(s);
 		}
