@@ -16,7 +16,7 @@ public class Steering : MonoBehaviour {
 	/// 100 means no finger holds the wheel. A real finger with id 100 would be treated as none.
 	/// </summary>
 	private int idTouch = 100;
-	private float distanceChagne;
+	private float distanceChange;
 	// Use this for initialization
 	void Start () 
 	{
@@ -69,16 +69,16 @@ public class Steering : MonoBehaviour {
 				if(touchX > (objectX - radius) && touchX < (objectX + radius) && touchY > (objectY - radius) && touchY < (objectY + radius) ){
 					// Turns follow the drag's circular sense. Moving right above the centre or
 					// left below it adds -speedRotate degrees on z; the opposite adds
-					// +speedRotate. distanceChagne keeps its default of 0, so any pixel of
+					// +speedRotate. distanceChange keeps its default of 0, so any pixel of
 					// movement counts.
 					if(touchY > objectY ){
 						
-						if(touchX > oldTouch.x + distanceChagne)
+						if(touchX > oldTouch.x + distanceChange)
 						{
 							Debug.Log("Rotate ++++");
 							this.transform.localEulerAngles = this.transform.localEulerAngles + new Vector3(0,0,-1f * speedRotate); 
 						}
-						else if(touchX < oldTouch.x - distanceChagne)
+						else if(touchX < oldTouch.x - distanceChange)
 						{
 							Debug.Log("Rotate ----");
 							this.transform.localEulerAngles = this.transform.localEulerAngles + new Vector3(0,0,1f * speedRotate); 
@@ -86,12 +86,12 @@ public class Steering : MonoBehaviour {
 					}
 					else if(touchY < objectY )
 					{
-						if(touchX < oldTouch.x - distanceChagne)
+						if(touchX < oldTouch.x - distanceChange)
 						{
 							this.transform.localEulerAngles = this.transform.localEulerAngles + new Vector3(0,0,-1f * speedRotate); 
 							Debug.Log("Rotate +++");
 						}
-						else if(touchX > oldTouch.x + distanceChagne)
+						else if(touchX > oldTouch.x + distanceChange)
 						{
 							this.transform.localEulerAngles = this.transform.localEulerAngles + new Vector3(0,0,1f * speedRotate); 
 							Debug.Log("Rotate ----");
@@ -101,12 +101,12 @@ public class Steering : MonoBehaviour {
 					// A second test on vertical motion runs in the same frame. A diagonal drag can
 					// therefore turn two steps or cancel to none.
 					if(touchX > objectX){
-						if(touchY < oldTouch.y + distanceChagne)
+						if(touchY < oldTouch.y + distanceChange)
 						{
 							Debug.Log("Rotate ++++");
 							this.transform.localEulerAngles = this.transform.localEulerAngles + new Vector3(0,0,-1f * speedRotate); 
 						}
-						else if(touchY > oldTouch.y - distanceChagne)
+						else if(touchY > oldTouch.y - distanceChange)
 						{
 							Debug.Log("Rotate ----");
 							this.transform.localEulerAngles = this.transform.localEulerAngles + new Vector3(0,0,1f * speedRotate); 
@@ -114,12 +114,12 @@ public class Steering : MonoBehaviour {
 					}
 					else if(touchX < objectX )
 					{
-						if(touchY > oldTouch.y - distanceChagne)
+						if(touchY > oldTouch.y - distanceChange)
 						{
 							this.transform.localEulerAngles = this.transform.localEulerAngles + new Vector3(0,0,-1f * speedRotate); 
 							Debug.Log("Rotate +++");
 						}
-						else if(touchY < oldTouch.y + distanceChagne)
+						else if(touchY < oldTouch.y + distanceChange)
 						{
 							this.transform.localEulerAngles = this.transform.localEulerAngles + new Vector3(0,0,1f * speedRotate); 
 							Debug.Log("Rotate ----");
