@@ -12,7 +12,7 @@ public class PlayerManagementStar : MonoBehaviour {
 	/// <summary>
 	/// The body is empty, so collisions cause no response.
 	/// </summary>
-	void OnCollisionEnter(Collision colision) 
+	void OnCollisionEnter(Collision collision) 
 	{	
 	}
 }
